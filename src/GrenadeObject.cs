@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class GrenadeObject : MonoBehaviour {
+
+	[HideInInspector]
+	public float fuseTimeAmt;
+	WeaponBehavior WeaponBehaviorComponent;
+
+}
