@@ -48,10 +48,6 @@ public class InputControl : MonoBehaviour
 		ControllerPanel._Instance.Fire.onMove.AddListener(OnFirePressed);
 		ControllerPanel._Instance.Fire.onMoveEnd.AddListener(OnFireUp);
 		ControllerPanel._Instance.Fire.onTouchUp.AddListener(FireOver);
-
-        ControllerPanel._Instance.Joystick.onMoveStart.AddListener(OnMoveDown);
-		ControllerPanel._Instance.Joystick.onMove.AddListener(OnMove);
-		ControllerPanel._Instance.Joystick.onMoveEnd.AddListener(OnMoveUp);
 	}
 
 	/// <summary>
@@ -145,8 +141,8 @@ public class InputControl : MonoBehaviour
 	
 	void OnJumpDown ()
 	{
-		// jumpHold is cleared on release but never set true here.
 		jumpPress = true;
+		jumpHold = true;
 	}
 	
 	

@@ -301,6 +301,7 @@ public class LevelManager : MonoBehaviour
     public void OnRestartClick()
     {
         SoundsManager.Instance.PlayAudioEffect("mineBeep");
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 

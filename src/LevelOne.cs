@@ -38,9 +38,9 @@ public class LevelOne : MonoBehaviour
     private void Start()
     {
         SetPlayerPosition();
-        // GetComponentsInChildren includes this object's own Transform, so it is also used as a
-        // spawn point.
-        NpcSpawnPoint = transform.GetComponentsInChildren<Transform>().Skip(0).ToArray();
+        CurrentLevelIndex = DataManager._instance.LastSelectLevel;
+        // GetComponentsInChildren includes this object's own Transform, so it is skipped.
+        NpcSpawnPoint = transform.GetComponentsInChildren<Transform>().Skip(1).ToArray();
         Debug.Log(NpcSpawnPoint.Length);
 
         LoseImage = GameObject.Find("LosePanel").transform.FindChild("LoseImage");
@@ -95,8 +95,7 @@ public class LevelOne : MonoBehaviour
         }
         else
         {
-            // Checked every frame after time runs out, so GameWin can request the ad repeatedly
-            // until a dead flag or scene change stops it.
+            // Checked every frame after time runs out, until the win callback sets the dead flag.
             if (!isDead && totalTime < 1)
                 GameWin();
         }
@@ -130,7 +129,7 @@ public class LevelOne : MonoBehaviour
     {
         ManagerAds.Instance.ShowInterstitial(() =>
         {
-            isDead = false;
+            isDead = true;
             ShowGetCoinsText.text = GetCoins.ToString();
             ShowLevelText.text = CurrentLevelIndex.ToString();
             StartCoroutine(ShowWinImage());

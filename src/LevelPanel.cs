@@ -18,8 +18,7 @@ public class LevelPanel : MonoBehaviour
 
     private void OnEnable()
     {
-        // Numbers items 1..Length-1; the last item keeps its Inspector value.
-        for (var i = 1; i < levelItems.Length; i++)
+        for (var i = 1; i <= levelItems.Length; i++)
         {
             levelItems[i - 1].LevelIndex = i;
         }

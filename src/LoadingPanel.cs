@@ -49,9 +49,6 @@ public class LoadingPanel : MonoBehaviour
         LoadingImage.transform.Rotate(new Vector3(0, 0, -5), Space.World);
         if (CurrVale >= 1)
         {
-            // Activation is allowed immediately, so the scene can switch before the interstitial
-            // closes.
-            asyncOperation.allowSceneActivation = true;
             ManagerAds.Instance.ShowInterstitial(() =>
             {
                 asyncOperation.allowSceneActivation = true;

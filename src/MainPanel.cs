@@ -58,6 +58,8 @@ public class MainPanel : MonoBehaviour
 
     private void OnMoreClick()
     {
+        SoundsManager.Instance.PlayAudioEffect("mineBeep");
+        ManagerAds.Instance.PromotionGame(1);
     }
 
     private void OnExitClick()

@@ -116,6 +116,7 @@ public class ManagerAds : MonoBehaviour
 		unityAds.InitUnityAds ();
 		googleAds.InitGoogleAds ();
 		chartboostAds.InitChartboostAds ();
+		SignIn ();
 	}
 
 	public bool ShowBanner()

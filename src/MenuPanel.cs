@@ -93,6 +93,7 @@ public class MenuPanel : MonoBehaviour
         ShopPanel.gameObject.SetActive(false);
         MapPanel.gameObject.SetActive(false);
         WeaponPanel.gameObject.SetActive(false);
+        LevelPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(false);
         // Turning the panel off and then on forces its OnDisable/OnEnable to run, so it refreshes
         // even when it is already showing.
@@ -109,6 +110,7 @@ public class MenuPanel : MonoBehaviour
         ShopPanel.gameObject.SetActive(true);
         MapPanel.gameObject.SetActive(false);
         WeaponPanel.gameObject.SetActive(false);
+        LevelPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(false);
         TurntalePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);
@@ -136,6 +138,7 @@ public class MenuPanel : MonoBehaviour
         ShopPanel.gameObject.SetActive(false);
         MapPanel.gameObject.SetActive(false);
         WeaponPanel.gameObject.SetActive(false);
+        LevelPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(true);
         TurntalePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);

@@ -121,9 +121,7 @@ public class ShopPanel : MonoBehaviour
     {
         SoundsManager.Instance.PlayAudioEffect("mineBeep");
 
-        // Strictly greater, so a balance exactly equal to the total is refused and the notice is
-        // shown instead.
-        if (DataManager._instance.TotalCoins > TotalPrice)
+        if (DataManager._instance.TotalCoins >= TotalPrice)
         {
             DataManager._instance.TotalCoins = DataManager._instance.TotalCoins - TotalPrice;
 

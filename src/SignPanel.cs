@@ -63,6 +63,7 @@ public class SignPanel : MonoBehaviour
 
     private void Init()
     {
+        SignNum = DataManager._instance.SignNum;
         for (int i = 0; i < SignImages.Length; i++)
         {
             SignImages[i].gameObject.SetActive(DataManager._instance.GetSignImageState(i));
@@ -169,8 +170,6 @@ public class SignPanel : MonoBehaviour
                 timeText.gameObject.SetActive(false);
                 DataManager._instance.SetSignTextState(false);
                 
-                 // The saved index is reread because Start may not have run, and SignNum keeps its
-                 // field value of 0 until a claim or this point.
                  SignNum = DataManager._instance.SignNum;
                 // This indexes SignBts directly, so the saved SignNum must stay below the button
                 // count.

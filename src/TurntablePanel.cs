@@ -75,8 +75,7 @@ public class TurntablePanel : MonoBehaviour
     {
         SoundsManager.Instance.PlayAudioEffect("mineBeep");
 
-        // Needs more than 500 coins, so exactly 500 is refused even though the spin costs 500.
-        if (DataManager._instance.TotalCoins > 500)
+        if (DataManager._instance.TotalCoins >= 500)
         {
             // Ignores presses while a spin is still running, so coins are taken only once per
             // spin.

@@ -199,7 +199,8 @@ public class UpgradePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Costs 1700 coins and lowers Frate by 0.2. A lower Frate fills more of the bar.
+    /// Costs 1700 coins and lowers Frate by 0.2 while it is above 0. A lower Frate fills more of
+    /// the bar.
     /// </summary>
     private void UpgradeFrate()
     {
@@ -208,7 +209,7 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 1700)
         {
-            if (currtWeaponItem.Frate < MaxFrate)
+            if (currtWeaponItem.Frate > 0)
             {
                 totalCoins -= 1700;
                 totalCoinsText.text = totalCoins.ToString();
@@ -284,6 +285,7 @@ public class UpgradePanel : MonoBehaviour
     /// </summary>
     public void UpdateWeaponData(WeaponItem item)
     {
+        currtWeaponItem = item;
         DamgeImage.fillAmount = (float)item.Damge / MaxDamge;
         RangeImage.fillAmount = item.Range / MaxRange;
         FrateImage.fillAmount = (MaxFrate - item.Frate) / MaxFrate;

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// One shop entry. Index picks its model under WeaponManager and its lock key, and the object name
-/// keys its saved stats and equip state.
+/// One shop entry. Index picks its model under WeaponManager, and the object name keys its lock,
+/// saved stats and equip state.
 /// </summary>
 public class WeaponItem : MonoBehaviour
 {
@@ -29,7 +29,7 @@ public class WeaponItem : MonoBehaviour
         // A zero price marks the weapon free, so it is unlocked and set equipped on every Awake.
         if (Price == 0)
         {
-            DataManager._instance.SetWeaponLockState(Index.ToString(), false);
+            DataManager._instance.SetWeaponLockState(gameObject.name, false);
             DataManager._instance.SetWeaponEquipedState(gameObject.name, true);
         }
     }

@@ -106,7 +106,7 @@ public class WeaponPanel : MonoBehaviour
         {
             DataManager._instance.TotalCoins -= CurrentItem.Price;
             TotalCoinsText.text = DataManager._instance.TotalCoins.ToString();
-            DataManager._instance.SetWeaponLockState(CurrentItem.Index.ToString(),false);
+            DataManager._instance.SetWeaponLockState(CurrentItem.gameObject.name,false);
             BtState();
         }
         else
@@ -121,7 +121,7 @@ public class WeaponPanel : MonoBehaviour
     /// </summary>
     public void BtState()
     {
-        if (DataManager._instance.GetWeaponLockState(CurrentItem.Index.ToString()))
+        if (DataManager._instance.GetWeaponLockState(CurrentItem.gameObject.name))
         {
             buyBt.gameObject.SetActive(true);
             UpgradeBt.gameObject.SetActive(false);
