@@ -19,7 +19,7 @@ namespace UnityEngine
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         private static readonly List<Routine> routines = new List<Routine>();
-        private static readonly Dictionary<string, MethodInfo> messages = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         private static int suppress;
         private static int frame;
         private static int? pendingLoad;
@@ -260,7 +260,7 @@ namespace UnityEngine
         }
 
         /// <summary>Coroutines stop when their object leaves the active hierarchy.</summary>
-        internal static void Deactivated(GameObject go)
+        internal static void StopInactiveRoutines()
         {
             foreach (var r in routines.ToArray())
                 if (!r.owner || !r.owner.gameObject.activeInHierarchy)
@@ -277,7 +277,7 @@ namespace UnityEngine
             else
                 roots.Remove(go);
             MarkDestroyed(go);
-            Deactivated(go);
+            StopInactiveRoutines();
         }
 
         private static void MarkDestroyed(GameObject go)
@@ -395,7 +395,7 @@ namespace UnityEngine
 
         private static void Send(MonoBehaviour mb, string message)
         {
-            var key = mb.GetType().FullName + "." + message;
+            var key = (mb.GetType(), message);
             MethodInfo method;
             if (!messages.TryGetValue(key, out method))
             {

@@ -151,7 +151,7 @@ namespace UnityEngine
             var wasActive = activeInHierarchy;
             activeSelf = value;
             if (!value && wasActive)
-                EngineHost.Deactivated(this);
+                EngineHost.StopInactiveRoutines();
             else if (value && activeInHierarchy && !EngineHost.Suppressed)
                 EngineHost.Activate(this);
         }

@@ -111,7 +111,7 @@ namespace UnityEngine
                 eulerAngles = worldAngles;
             }
             if (wasActive && !gameObject.activeInHierarchy)
-                EngineHost.Deactivated(gameObject);
+                EngineHost.StopInactiveRoutines();
             else if (!wasActive && gameObject.activeInHierarchy && !EngineHost.Suppressed)
                 EngineHost.Activate(gameObject);
         }
