@@ -178,6 +178,8 @@ public static class Scenes
         var level = Add<LevelOne>(null, "LevelOne");
         Points(level.transform, "EnemySpawn", 40);
         level.Emeny = Zombies();
+        level.Damage = 10;
+        level.Speed = 1;
         level.PlayerSpawn = Obj(null, "PlayerSpawn").transform;
         level.timeText = Add<Text>(null, "Timer");
         Screens(level, false);

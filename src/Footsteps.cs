@@ -47,7 +47,7 @@ public class Footsteps : MonoBehaviour
 					if (footStepClip)
                     {
 							aSource.clip = footStepClip;
-							aSource.volume = volumeAmt;
+							aSource.volume = volumeAmt * defaultStepVol;
 							aSource.Play();
 					}
 

@@ -103,12 +103,12 @@ public class GoogleAdsDemo : MonoBehaviour
 		{
 			return;
 		}
-		IsBannerBusy = true;
-
 		if (bannerView != null)
 		{
 			DestroyBanner();
 		}
+		// Set after the destroy above, which clears it.
+		IsBannerBusy = true;
 
 		// Create a smart banner at the configured position.
 		bannerView = new GoogleMobileAds.Api.BannerView(BannerID, GoogleMobileAds.Api.AdSize.SmartBanner, BannerPosition);
@@ -132,12 +132,12 @@ public class GoogleAdsDemo : MonoBehaviour
 		{
 			return;
 		}
-		IsInterstitialBusy = true;
-
 		if (interstitial != null)
 		{
 			DestroyInterstitial();
 		}
+		// Set after the destroy above, which clears it.
+		IsInterstitialBusy = true;
 
 		interstitial = new GoogleMobileAds.Api.InterstitialAd(InterstitialID);
 

@@ -20,6 +20,8 @@ public class LevelOne : MonoBehaviour
     public GameObject[] Emeny;
     private int CurrentLevelIndex;
     public float Damage;
+    private float baseDamage;
+    private float baseSpeed;
     [HideInInspector]
     public int GetCoins;
     private bool isDead;
@@ -39,6 +41,8 @@ public class LevelOne : MonoBehaviour
     {
         SetPlayerPosition();
         CurrentLevelIndex = DataManager._instance.LastSelectLevel;
+        baseDamage = Damage;
+        baseSpeed = Speed;
         // GetComponentsInChildren includes this object's own Transform, so it is skipped.
         NpcSpawnPoint = transform.GetComponentsInChildren<Transform>().Skip(1).ToArray();
         Debug.Log(NpcSpawnPoint.Length);
@@ -68,34 +72,32 @@ public class LevelOne : MonoBehaviour
     private void Update()
     {
         totalTime -= Time.deltaTime;
-        // Truncates to whole seconds; totalTime goes negative after expiry but the win check below
-        // handles that.
-        var ts = new TimeSpan(0, 0, (int) totalTime);
+        // Truncates to whole seconds and stays at zero once totalTime goes negative after expiry.
+        var ts = new TimeSpan(0, 0, (int) Mathf.Max(totalTime, 0));
         timeText.text = ts.Hours.ToString("00") + ":" + ts.Minutes.ToString("00") + ":" + ts.Seconds.ToString("00");
         if (totalTime > 0)
         {
             if (totalTime < 30)
             {
-                // Multiplies every frame, so Damage and Speed grow geometrically while below 30 s,
-                // not a single tripling.
-                Damage *= 3;
-                Speed *= 3;
+                // Scales the inspector values, so Damage and Speed triple once below 30 s.
+                Damage = baseDamage * 3;
+                Speed = baseSpeed * 3;
             }
             else if (totalTime < 60)
             {
-                Damage *= 2;
-                Speed *= 2;
+                Damage = baseDamage * 2;
+                Speed = baseSpeed * 2;
             }
             else
             {
-                Damage *= 1;
-                Speed *= 1;
+                Damage = baseDamage;
+                Speed = baseSpeed;
             }
             SpawnEmeny();
         }
         else
         {
-            // Checked every frame after time runs out, until the win callback sets the dead flag.
+            // Checked every frame after time runs out, until GameWin sets the dead flag.
             if (!isDead && totalTime < 1)
                 GameWin();
         }
@@ -104,17 +106,17 @@ public class LevelOne : MonoBehaviour
     private void SpawnEmeny()
     {
         GameObject emeny;
+        // A destroyed zombie or one with no hit points left is dead, as on the minimap.
+        emenies.RemoveAll(e => !e || e.GetComponent<CharacterDamage>().hitPoints <= 0);
         if (emenies.Count < NpcSpawnPoint.Length)
         {
-            // The bound shrinks as emenies grows during the loop, so one call fills only part of
-            // the gap; later frames top it up.
-            for (var i = 0; i < NpcSpawnPoint.Length - emenies.Count; i++)
+            // One call fills the whole gap, one zombie for each point from the living count up.
+            for (var i = emenies.Count; i < NpcSpawnPoint.Length; i++)
             {
                 var arrayIndex = Random.Range(0, Emeny.Length);
                 emeny = Instantiate(Emeny[arrayIndex]);
                 emeny.SetActive(false);
-                // Uses points from index 0 upward each time, so refills go to the first points,
-                // not the ones whose zombie died.
+                // Refills go to the last points, not always the ones whose zombie died.
                 emeny.transform.position = NpcSpawnPoint[i].position;
                 emeny.transform.rotation = NpcSpawnPoint[i].rotation;
                 emeny.SetActive(true);
@@ -127,9 +129,9 @@ public class LevelOne : MonoBehaviour
 
     private void GameWin()
     {
+        isDead = true;
         ManagerAds.Instance.ShowInterstitial(() =>
         {
-            isDead = true;
             ShowGetCoinsText.text = GetCoins.ToString();
             ShowLevelText.text = CurrentLevelIndex.ToString();
             StartCoroutine(ShowWinImage());

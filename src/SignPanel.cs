@@ -171,8 +171,11 @@ public class SignPanel : MonoBehaviour
                 DataManager._instance.SetSignTextState(false);
                 
                  SignNum = DataManager._instance.SignNum;
-                // This indexes SignBts directly, so the saved SignNum must stay below the button
-                // count.
+                // After the last day's claim SignNum equals the button count, and no day is left.
+                if (SignNum >= SignBts.Length)
+                {
+                    yield break;
+                }
                 SignBts[SignNum].enabled = true;
                 DataManager._instance.SetSignBtState(SignNum,true);
 

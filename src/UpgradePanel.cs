@@ -73,8 +73,8 @@ public class UpgradePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Costs 1100 coins and lowers Reload by 0.2 while it is above 0. With MaxReload 3, a step from
-    /// 3 to 2.8 fills the bar to about 0.067.
+    /// Costs 1100 coins and lowers Reload by 0.2, not below 0, while it is above 0. With MaxReload 3,
+    /// a step from 3 to 2.8 fills the bar to about 0.067.
     /// </summary>
     private void UpgradeReload()
     {
@@ -88,7 +88,7 @@ public class UpgradePanel : MonoBehaviour
             {
                 totalCoins -= 1100;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Reload -= 0.2f;
+                currtWeaponItem.Reload = Mathf.Max(currtWeaponItem.Reload - 0.2f, 0);
                 DataManager._instance.SetWeaponReload(currtWeaponItem.gameObject.name, currtWeaponItem.Reload);
                 UpdateWeaponData(currtWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
@@ -199,8 +199,8 @@ public class UpgradePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Costs 1700 coins and lowers Frate by 0.2 while it is above 0. A lower Frate fills more of
-    /// the bar.
+    /// Costs 1700 coins and lowers Frate by 0.2, not below 0, while it is above 0. A lower Frate
+    /// fills more of the bar.
     /// </summary>
     private void UpgradeFrate()
     {
@@ -213,7 +213,7 @@ public class UpgradePanel : MonoBehaviour
             {
                 totalCoins -= 1700;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Frate -= 0.2f;
+                currtWeaponItem.Frate = Mathf.Max(currtWeaponItem.Frate - 0.2f, 0);
                 DataManager._instance.SetWeaponFrate(currtWeaponItem.gameObject.name, currtWeaponItem.Frate);
                 UpdateWeaponData(currtWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;

@@ -26,8 +26,8 @@ public class WeaponItem : MonoBehaviour
 
     void Awake()
     {
-        // A zero price marks the weapon free, so it is unlocked and set equipped on every Awake.
-        if (Price == 0)
+        // A zero price marks the weapon free, so its first Awake unlocks it and sets it equipped.
+        if (Price == 0 && DataManager._instance.GetWeaponLockState(gameObject.name))
         {
             DataManager._instance.SetWeaponLockState(gameObject.name, false);
             DataManager._instance.SetWeaponEquipedState(gameObject.name, true);

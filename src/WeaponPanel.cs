@@ -41,9 +41,14 @@ public class WeaponPanel : MonoBehaviour
 
     void OnEnable()
     {
-        // Every opening shows the first model. OnEnable runs before Start, so it relies only on
-        // what Awake set.
+        // Every opening shows the first model and makes it current. OnEnable runs before Start,
+        // so the buttons are set only once Start has found them.
+        CurrentItem = weaponItems[0];
         ShowWeapon(0);
+        if (buyBt)
+        {
+            BtState();
+        }
     }
 
 	// Use this for initialization
@@ -137,11 +142,14 @@ public class WeaponPanel : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
+#if UNITY_EDITOR
+	    // A developer's key that wipes all progress, kept out of the player's build.
 	    if (Input.GetKeyDown(KeyCode.C))
 	    {
 	        PlayerPrefs.DeleteAll();
 	        Debug.LogError("数据已清除");
 	    }
+#endif
 	}
 
 

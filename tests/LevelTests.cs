@@ -276,8 +276,14 @@ public class LevelTests
     {
         Play.Level(3, 5);
         Play.Wait(90);
-        Assert.Equal(3, EngineHost.Roots.Count(go => go.name == "Zombie(Clone)"));
+        var zombies = EngineHost.Roots.Where(go => go.name == "Zombie(Clone)").ToList();
+        Assert.Equal(3, zombies.Select(zombie => zombie.transform.position).Distinct().Count());
         Assert.Equal("00:00:09", Play.Text("Timer"));
+        Assert.Equal((30f, 3f), (Play.Get<LevelOne>("LevelOne").Damage, Play.Get<LevelOne>("LevelOne").Speed));
+
+        zombies[0].GetComponent<CharacterDamage>().hitPoints = 0;
+        EngineHost.Frame();
+        Assert.Equal(3, EngineHost.Roots.Count(go => go.name == "Zombie(Clone)" && go.GetComponent<CharacterDamage>().hitPoints > 0));
         Play.Printed();
         Play.Wait(12);
         Assert.Single(Play.Printed(), line => line.StartsWith("[ads]"));

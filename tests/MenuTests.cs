@@ -187,18 +187,25 @@ public class MenuTests
     }
 
     [Fact]
-    public void SignInWeaponRewardUnlocksTheShopsWeapon()
+    public void SignInWeaponRewardUnlocksTheShopsWeaponAndTheLastDayEndsTheWeek()
     {
         Play.Start();
-        DataManager._instance.SignNum = 4;
-        DataManager._instance.SetSignBtState(4, true);
+        DataManager._instance.SignNum = 6;
+        DataManager._instance.SetSignBtState(6, true);
         Play.Click("Main/MainPanel/Play");
         Play.Click("Menu/MenuPanel/signBt");
-        Play.Click("Sign/SignPanel/SignControl/Day5");
-        Assert.Equal("Get Shotgun ", Play.Text("Sign/SignPanel/GiftsPanel/GiftsText"));
+        Play.Click("Sign/SignPanel/SignControl/Day7");
+        Assert.Equal("Get Sniper", Play.Text("Sign/SignPanel/GiftsPanel/GiftsText"));
+
+        DataManager._instance.SaveTime = DateTime.Now.AddDays(-1).ToString();
+        Play.Printed();
+        Reopen();
+        Assert.DoesNotContain(Play.Printed(), line => line.StartsWith("[error]"));
+        Assert.False(Play.Shown("Sign/SignPanel/WaittingText"));
+        Assert.False(Play.Clickable("Sign/SignPanel/SignControl/Day7"));
 
         Play.Click("Menu/MenuPanel/weaponBt");
-        Play.Click("Weapon/WeaponPanel/Shotgun");
+        Play.Click("Weapon/WeaponPanel/Sniper");
         Assert.False(Play.Shown("Weapon/WeaponPanel/Buy"));
         Assert.True(Play.Shown("Weapon/WeaponPanel/UpgradeBt"));
         Assert.True(Play.Shown("Weapon/WeaponPanel/Equiped"));

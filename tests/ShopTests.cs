@@ -36,6 +36,30 @@ public class ShopTests
         Assert.True(Play.Shown("Notice/NoticePanel"));
         Assert.False(Play.Shown("WeaponManager/SniperModel"));
         Assert.True(DataManager._instance.GetWeaponLockState("Sniper"));
+
+        Play.Click("Menu/MenuPanel/shopBt");
+        Play.Click("Menu/MenuPanel/weaponBt");
+        Assert.Equal("0", Play.Text("Weapon/WeaponPanel/WeaponPrice"));
+        Assert.False(Play.Shown("Weapon/WeaponPanel/Buy"));
+        Assert.True(Play.Shown("Weapon/WeaponPanel/Equiped"));
+
+        EngineHost.PressKey(KeyCode.C);
+        EngineHost.Frame();
+        Assert.False(DataManager._instance.GetWeaponLockState("M4"));
+    }
+
+    [Fact]
+    public void FreeWeaponIsEquippedOnlyOnTheFirstStart()
+    {
+        Play.Start();
+        Play.Click("Main/MainPanel/Play");
+        Assert.Equal(1, PlayerPrefs.GetInt("WeaponEquipedPistol"));
+        DataManager._instance.SetWeaponEquipedState("Pistol", false);
+        UnityEngine.SceneManagement.SceneManager.LoadScene(0);
+        EngineHost.Frame();
+        EngineHost.Frame();
+        Play.Click("Main/MainPanel/Play");
+        Assert.Equal(0, PlayerPrefs.GetInt("WeaponEquipedPistol"));
     }
 
     [Fact]
@@ -46,7 +70,7 @@ public class ShopTests
         data.SetWeaponDamge("Pistol", 530);
         data.SetWeaponRange("Pistol", 1030);
         data.SetWeaponReload("Pistol", 0.2f);
-        data.SetWeaponFrate("Pistol", 0.2f);
+        data.SetWeaponFrate("Pistol", 0.1f);
         data.SetWeaponMsize("Pistol", 48);
         data.SetWeaponRecoil("Pistol", 25);
         data.TotalCoins = 2000 + 1400 + 1100 + 1700 + 1500 + 1200 + 2000;

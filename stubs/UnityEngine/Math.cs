@@ -99,6 +99,11 @@ namespace UnityEngine
         {
             return a < b ? a : b;
         }
+
+        public static float Max(float a, float b)
+        {
+            return a > b ? a : b;
+        }
     }
 
     public static class Random
