@@ -40,8 +40,8 @@ public class InputControl : MonoBehaviour
 		ControllerPanel._Instance.AddBlood.onDown.AddListener(AddBloodDown);
 		ControllerPanel._Instance.Switch.onDown.AddListener(OnSwitchDown);
 		ControllerPanel._Instance.Switch.onUp.AddListener(OnSwitchUp);
-		ControllerPanel._Instance.Grenade.onDown.AddListener(GrenageDown);
-		ControllerPanel._Instance.Grenade.onUp.AddListener(GrenageUp);
+		ControllerPanel._Instance.Grenade.onDown.AddListener(GrenadeDown);
+		ControllerPanel._Instance.Grenade.onUp.AddListener(GrenadeUp);
 		ControllerPanel._Instance.TouchPad.onMove.AddListener(OnPad);
 		ControllerPanel._Instance.TouchPad.onMoveEnd.AddListener(OnPadUp);
 		ControllerPanel._Instance.Fire.onTouchStart.AddListener(OnFireDown);
@@ -79,13 +79,13 @@ public class InputControl : MonoBehaviour
 		fireHold = true;
 	}
 	
-	void GrenageUp ()
+	void GrenadeUp ()
 	{
 		grenadeHold = false;
 	}
 	
 	
-	void GrenageDown ()
+	void GrenadeDown ()
 	{
 		grenadeHold = true;
 	}

@@ -15,7 +15,7 @@ using Random = UnityEngine.Random;
 /// </summary>
 public class LevelOne : MonoBehaviour
 {
-    private readonly List<GameObject> emenies = new List<GameObject>();
+    private readonly List<GameObject> enemies = new List<GameObject>();
     public Transform PlayerSpawn;
     public GameObject[] Emeny;
     private int CurrentLevelIndex;
@@ -93,7 +93,7 @@ public class LevelOne : MonoBehaviour
                 Damage = baseDamage;
                 Speed = baseSpeed;
             }
-            SpawnEmeny();
+            SpawnEnemy();
         }
         else
         {
@@ -103,27 +103,27 @@ public class LevelOne : MonoBehaviour
         }
     }
 
-    private void SpawnEmeny()
+    private void SpawnEnemy()
     {
-        GameObject emeny;
+        GameObject enemy;
         // A destroyed zombie or one with no hit points left is dead, as on the minimap.
-        emenies.RemoveAll(e => !e || e.GetComponent<CharacterDamage>().hitPoints <= 0);
-        if (emenies.Count < NpcSpawnPoint.Length)
+        enemies.RemoveAll(e => !e || e.GetComponent<CharacterDamage>().hitPoints <= 0);
+        if (enemies.Count < NpcSpawnPoint.Length)
         {
             // One call fills the whole gap, one zombie for each point from the living count up.
-            for (var i = emenies.Count; i < NpcSpawnPoint.Length; i++)
+            for (var i = enemies.Count; i < NpcSpawnPoint.Length; i++)
             {
                 var arrayIndex = Random.Range(0, Emeny.Length);
-                emeny = Instantiate(Emeny[arrayIndex]);
-                emeny.SetActive(false);
+                enemy = Instantiate(Emeny[arrayIndex]);
+                enemy.SetActive(false);
                 // Refills go to the last points, not always the ones whose zombie died.
-                emeny.transform.position = NpcSpawnPoint[i].position;
-                emeny.transform.rotation = NpcSpawnPoint[i].rotation;
-                emeny.SetActive(true);
-                emenies.Add(emeny);
+                enemy.transform.position = NpcSpawnPoint[i].position;
+                enemy.transform.rotation = NpcSpawnPoint[i].rotation;
+                enemy.SetActive(true);
+                enemies.Add(enemy);
             }
         }
-        Debug.Log(emenies.Count);
+        Debug.Log(enemies.Count);
         Debug.Log(NpcSpawnPoint.Length);
     }
 

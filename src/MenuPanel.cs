@@ -16,7 +16,7 @@ public class MenuPanel : MonoBehaviour
     [HideInInspector] public Transform ShopPanel;
     private Transform SignPanel;
     [HideInInspector] public Text TotalCoinsText;
-    private Transform TurntalePanel;
+    private Transform TurntablePanel;
     [HideInInspector] public Transform UpgradePanel;
     private Transform WeaponPanel;
 
@@ -38,7 +38,7 @@ public class MenuPanel : MonoBehaviour
         LevelPanel = GameObject.Find("Level").transform.FindChild("LevelPanel");
         MainPanel = GameObject.Find("Main").transform.FindChild("MainPanel");
         MapPanel = GameObject.Find("Map").transform.FindChild("MapPanel");
-        TurntalePanel = GameObject.Find("Turntable").transform.FindChild("TurntablePanel");
+        TurntablePanel = GameObject.Find("Turntable").transform.FindChild("TurntablePanel");
         WeaponPanel = GameObject.Find("Weapon").transform.FindChild("WeaponPanel");
         ShopPanel = GameObject.Find("Shopping").transform.FindChild("ShopPanel");
         SignPanel = GameObject.Find("Sign").transform.FindChild("SignPanel");
@@ -81,7 +81,7 @@ public class MenuPanel : MonoBehaviour
         LevelPanel.gameObject.SetActive(false);
         ShopPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(false);
-        TurntalePanel.gameObject.SetActive(false);
+        TurntablePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);
         UpgradePanel.gameObject.SetActive(false);
         _weaponPanel.ShowWeapon(0);
@@ -97,8 +97,8 @@ public class MenuPanel : MonoBehaviour
         SignPanel.gameObject.SetActive(false);
         // Turning the panel off and then on forces its OnDisable/OnEnable to run, so it refreshes
         // even when it is already showing.
-        TurntalePanel.gameObject.SetActive(false);
-        TurntalePanel.gameObject.SetActive(true);
+        TurntablePanel.gameObject.SetActive(false);
+        TurntablePanel.gameObject.SetActive(true);
         NoticePanel.gameObject.SetActive(false);
         UpgradePanel.gameObject.SetActive(false);
         _weaponPanel.HideWeapon();
@@ -112,7 +112,7 @@ public class MenuPanel : MonoBehaviour
         WeaponPanel.gameObject.SetActive(false);
         LevelPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(false);
-        TurntalePanel.gameObject.SetActive(false);
+        TurntablePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);
         UpgradePanel.gameObject.SetActive(false);
         _weaponPanel.HideWeapon();
@@ -126,7 +126,7 @@ public class MenuPanel : MonoBehaviour
         LevelPanel.gameObject.SetActive(false);
         ShopPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(false);
-        TurntalePanel.gameObject.SetActive(false);
+        TurntablePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);
         UpgradePanel.gameObject.SetActive(false);
         _weaponPanel.HideWeapon();
@@ -140,7 +140,7 @@ public class MenuPanel : MonoBehaviour
         WeaponPanel.gameObject.SetActive(false);
         LevelPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(true);
-        TurntalePanel.gameObject.SetActive(false);
+        TurntablePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);
         UpgradePanel.gameObject.SetActive(false);
         _weaponPanel.HideWeapon();
@@ -160,7 +160,7 @@ public class MenuPanel : MonoBehaviour
         LevelPanel.gameObject.SetActive(false);
         ShopPanel.gameObject.SetActive(false);
         SignPanel.gameObject.SetActive(false);
-        TurntalePanel.gameObject.SetActive(false);
+        TurntablePanel.gameObject.SetActive(false);
         NoticePanel.gameObject.SetActive(false);
         UpgradePanel.gameObject.SetActive(false);
         _weaponPanel.HideWeapon();

@@ -16,7 +16,7 @@ public class ShopPanel : MonoBehaviour
     private Text HaveMediText;
     private Text HaveBulletText;
 
-    private Text GrenageText;
+    private Text GrenadeText;
     private Text MedicineText;
     private Text BulletText;
     private Text totalPriceText;
@@ -30,7 +30,7 @@ public class ShopPanel : MonoBehaviour
     /// Pending order counts; they are never cleared after a purchase, so pressing Buy again charges
     /// for the same order again.
     /// </summary>
-    private int GrenageAmount;
+    private int GrenadeAmount;
     private int MedicineAmount;
     private int BulletAmount;
     private int TotalPrice;
@@ -64,7 +64,7 @@ public class ShopPanel : MonoBehaviour
         noticePanel = GameObject.Find("Notice").transform.FindChild("NoticePanel");
 
         MedicineText = transform.FindChild("Medicine/Mtext").GetComponent<Text>();
-        GrenageText = transform.FindChild("Grenade/Gtext").GetComponent<Text>();
+        GrenadeText = transform.FindChild("Grenade/Gtext").GetComponent<Text>();
         BulletText = transform.FindChild("Bullet/Btext").GetComponent<Text>();
 
         totalPriceText = transform.FindChild("TotalPrice/PriceText").GetComponent<Text>();
@@ -95,7 +95,7 @@ public class ShopPanel : MonoBehaviour
 
         // Total is recomputed from all three counts on every change, e.g. 2 grenades, 1 medicine
         // and 10 bullets give 2*500 + 1000 + 10*5 = 2050.
-        TotalPrice = GrenadePrice * GrenageAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
+        TotalPrice = GrenadePrice * GrenadeAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
         totalPriceText.text = TotalPrice.ToString();
 
         BulletText.text = BulletAmount.ToString();
@@ -112,7 +112,7 @@ public class ShopPanel : MonoBehaviour
             BulletAmount--;
         }
 
-        TotalPrice = GrenadePrice * GrenageAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
+        TotalPrice = GrenadePrice * GrenadeAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
         totalPriceText.text = TotalPrice.ToString();
 
         BulletText.text = BulletAmount.ToString();
@@ -125,7 +125,7 @@ public class ShopPanel : MonoBehaviour
         {
             DataManager._instance.TotalCoins = DataManager._instance.TotalCoins - TotalPrice;
 
-            DataManager._instance.GrenadeCount += GrenageAmount;
+            DataManager._instance.GrenadeCount += GrenadeAmount;
             HaveGrenText.text = DataManager._instance.GrenadeCount.ToString();
 
             DataManager._instance.MedicineCount += MedicineAmount;
@@ -161,7 +161,7 @@ public class ShopPanel : MonoBehaviour
 
         MedicineAmount++;
 
-        TotalPrice = GrenadePrice * GrenageAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
+        TotalPrice = GrenadePrice * GrenadeAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
         totalPriceText.text = TotalPrice.ToString();
 
         MedicineText.text = MedicineAmount.ToString();
@@ -175,7 +175,7 @@ public class ShopPanel : MonoBehaviour
             MedicineAmount--;
         }
 
-        TotalPrice = GrenadePrice * GrenageAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
+        TotalPrice = GrenadePrice * GrenadeAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
         totalPriceText.text = TotalPrice.ToString();
 
         MedicineText.text = MedicineAmount.ToString();
@@ -184,25 +184,25 @@ public class ShopPanel : MonoBehaviour
     {
         SoundsManager.Instance.PlayAudioEffect("mineBeep");
 
-        if (GrenageAmount > 0)
+        if (GrenadeAmount > 0)
         {
-            GrenageAmount--;
+            GrenadeAmount--;
         }
 
-        TotalPrice = GrenadePrice * GrenageAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
-        GrenageText.text = GrenageAmount.ToString();
+        TotalPrice = GrenadePrice * GrenadeAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
+        GrenadeText.text = GrenadeAmount.ToString();
         totalPriceText.text = TotalPrice.ToString();
     }
     void AddGrenade()
     {
         SoundsManager.Instance.PlayAudioEffect("mineBeep");
 
-        GrenageAmount++;
+        GrenadeAmount++;
 
-        TotalPrice = GrenadePrice * GrenageAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
+        TotalPrice = GrenadePrice * GrenadeAmount + BulletPrice * BulletAmount + MedicinePrice * MedicineAmount;
         totalPriceText.text = TotalPrice.ToString();
 
-        GrenageText.text = GrenageAmount.ToString();
+        GrenadeText.text = GrenadeAmount.ToString();
     }
     void Update()
     {

@@ -29,15 +29,15 @@ public class TurntablePanel : MonoBehaviour
 
     private Transform mark;
 
-    private MenuPanel meunPanel;
+    private MenuPanel menuPanel;
     private Text totalCoinsText;
     private Transform NoticePanel;
     // Use this for initialization
     void Start()
     {
-        meunPanel = GameObject.Find("Menu").transform.FindChild("MenuPanel").transform.GetComponent<MenuPanel>();
-        totalCoinsText = meunPanel.TotalCoinsText;
-        NoticePanel = meunPanel.NoticePanel;
+        menuPanel = GameObject.Find("Menu").transform.FindChild("MenuPanel").transform.GetComponent<MenuPanel>();
+        totalCoinsText = menuPanel.TotalCoinsText;
+        NoticePanel = menuPanel.NoticePanel;
 
         TurntableNotice = transform.FindChild("TurntableNotice");
         TurntableNotice.FindChild("CloseGifts").GetComponent<Button>().onClick.AddListener(CloseTurnNotice);

@@ -26,7 +26,7 @@ public class UpgradePanel : MonoBehaviour
     public int MaxMsize = 50;
     public float MaxRecoil = 30;
 
-    private WeaponItem currtWeaponItem;
+    private WeaponItem currentWeaponItem;
     private WeaponPanel weaponPanel;
 
     private Transform NoticePanel;
@@ -52,7 +52,7 @@ public class UpgradePanel : MonoBehaviour
         UpgradeNotice = transform.FindChild("UpgradeNotice");
 
         weaponPanel = GameObject.Find("Weapon").transform.FindChild("WeaponPanel").GetComponent<WeaponPanel>();
-        currtWeaponItem = weaponPanel.CurrentItem;
+        currentWeaponItem = weaponPanel.CurrentItem;
         NoticePanel = weaponPanel.NoticePanel;
         totalCoinsText = weaponPanel.TotalCoinsText;
 
@@ -84,13 +84,13 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 1100)
         {
-            if (currtWeaponItem.Reload > 0)
+            if (currentWeaponItem.Reload > 0)
             {
                 totalCoins -= 1100;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Reload = Mathf.Max(currtWeaponItem.Reload - 0.2f, 0);
-                DataManager._instance.SetWeaponReload(currtWeaponItem.gameObject.name, currtWeaponItem.Reload);
-                UpdateWeaponData(currtWeaponItem);
+                currentWeaponItem.Reload = Mathf.Max(currentWeaponItem.Reload - 0.2f, 0);
+                DataManager._instance.SetWeaponReload(currentWeaponItem.gameObject.name, currentWeaponItem.Reload);
+                UpdateWeaponData(currentWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
             }
             else
@@ -117,13 +117,13 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 1200)
         {
-            if (currtWeaponItem.Recoil < MaxRecoil)
+            if (currentWeaponItem.Recoil < MaxRecoil)
             {
                 totalCoins -= 1200;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Recoil += 5;
-                DataManager._instance.SetWeaponRecoil(currtWeaponItem.gameObject.name, currtWeaponItem.Recoil);
-                UpdateWeaponData(currtWeaponItem);
+                currentWeaponItem.Recoil += 5;
+                DataManager._instance.SetWeaponRecoil(currentWeaponItem.gameObject.name, currentWeaponItem.Recoil);
+                UpdateWeaponData(currentWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
             }
             else
@@ -147,13 +147,13 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 1400)
         {
-            if (currtWeaponItem.Range < MaxRange)
+            if (currentWeaponItem.Range < MaxRange)
             {
                 totalCoins -= 1400;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Range += 20;
-                DataManager._instance.SetWeaponRange(currtWeaponItem.gameObject.name, currtWeaponItem.Range);
-                UpdateWeaponData(currtWeaponItem);
+                currentWeaponItem.Range += 20;
+                DataManager._instance.SetWeaponRange(currentWeaponItem.gameObject.name, currentWeaponItem.Range);
+                UpdateWeaponData(currentWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
             }
             else
@@ -178,13 +178,13 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 1500)
         {
-            if (currtWeaponItem.Msize < MaxMsize)
+            if (currentWeaponItem.Msize < MaxMsize)
             {
                 totalCoins -= 1500;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Msize += 2;
-                DataManager._instance.SetWeaponMsize(currtWeaponItem.gameObject.name, currtWeaponItem.Msize);
-                UpdateWeaponData(currtWeaponItem);
+                currentWeaponItem.Msize += 2;
+                DataManager._instance.SetWeaponMsize(currentWeaponItem.gameObject.name, currentWeaponItem.Msize);
+                UpdateWeaponData(currentWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
             }
             else
@@ -209,13 +209,13 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 1700)
         {
-            if (currtWeaponItem.Frate > 0)
+            if (currentWeaponItem.Frate > 0)
             {
                 totalCoins -= 1700;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Frate = Mathf.Max(currtWeaponItem.Frate - 0.2f, 0);
-                DataManager._instance.SetWeaponFrate(currtWeaponItem.gameObject.name, currtWeaponItem.Frate);
-                UpdateWeaponData(currtWeaponItem);
+                currentWeaponItem.Frate = Mathf.Max(currentWeaponItem.Frate - 0.2f, 0);
+                DataManager._instance.SetWeaponFrate(currentWeaponItem.gameObject.name, currentWeaponItem.Frate);
+                UpdateWeaponData(currentWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
             }
             else
@@ -240,13 +240,13 @@ public class UpgradePanel : MonoBehaviour
         int totalCoins = DataManager._instance.TotalCoins;
         if (totalCoins >= 2000)
         {
-            if (currtWeaponItem.Damge < MaxDamge)
+            if (currentWeaponItem.Damge < MaxDamge)
             {
                 totalCoins -= 2000;
                 totalCoinsText.text = totalCoins.ToString();
-                currtWeaponItem.Damge += 20;
-                DataManager._instance.SetWeaponDamge(currtWeaponItem.gameObject.name, currtWeaponItem.Damge);
-                UpdateWeaponData(currtWeaponItem);
+                currentWeaponItem.Damge += 20;
+                DataManager._instance.SetWeaponDamge(currentWeaponItem.gameObject.name, currentWeaponItem.Damge);
+                UpdateWeaponData(currentWeaponItem);
                 DataManager._instance.TotalCoins = totalCoins;
             }
             else
@@ -285,7 +285,7 @@ public class UpgradePanel : MonoBehaviour
     /// </summary>
     public void UpdateWeaponData(WeaponItem item)
     {
-        currtWeaponItem = item;
+        currentWeaponItem = item;
         DamgeImage.fillAmount = (float)item.Damge / MaxDamge;
         RangeImage.fillAmount = item.Range / MaxRange;
         FrateImage.fillAmount = (MaxFrate - item.Frate) / MaxFrate;
