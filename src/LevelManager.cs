@@ -85,8 +85,7 @@ public class LevelManager : MonoBehaviour
             if (terrorNum <= 0)
             {
                 terrorNum = 20;
-                // Index 0 or 1, matching the two entries in terrorBg.
-                SoundsManager.Instance.PlayAudioEffect(terrorBg[Random.Range(0,2)]);
+                SoundsManager.Instance.PlayAudioEffect(terrorBg[Random.Range(0, terrorBg.Length)]);
             }
             else
             {
@@ -142,16 +141,15 @@ public class LevelManager : MonoBehaviour
             {
                 // The opening group counts as wave 1, so the first extra wave is shown as "2WAVE",
                 // the next as "3WAVE".
-                var waveGuess_num = 2;
-                waveGuess_num += waveNum;
+                var shownWave = 2 + waveNum;
                 miniMap.waveText.gameObject.SetActive(true);
-                miniMap.waveText.text = waveGuess_num + "WAVE";
+                miniMap.waveText.text = shownWave + "WAVE";
                 // Countdown only runs while the field is empty; it is reset to 2 s after each
                 // spawn, giving a 2 s banner before every wave.
                 WaveDelay -= Time.deltaTime;
                 if (WaveDelay <= 0)
                 {
-                    SoundsManager.Instance.PlayAudioEffect(terrorAudioClip[Random.Range(0, 2)]);
+                    SoundsManager.Instance.PlayAudioEffect(terrorAudioClip[Random.Range(0, terrorAudioClip.Length)]);
                     miniMap.waveText.gameObject.SetActive(false);
                     waveNum++;
                     // Inclusive loop below, so 2..4 here yields 3..5 zombies per wave.
@@ -163,12 +161,12 @@ public class LevelManager : MonoBehaviour
                             EnemyTemp = Instantiate(ZombiePrefab[index]);
                             EnemyTemp.SetActive(false);
                             EnemyManage.Add(EnemyTemp);
-                            var indexNav = Random.Range(0, EnemySpawnPoint.Length);
+                            var spawnIndex = Random.Range(0, EnemySpawnPoint.Length);
                             // Integer Range(-2, 2) gives offsets -2..1, so the jitter is biased
                             // slightly toward negative x and z.
-                            var randpos = EnemySpawnPoint[indexNav].position +
+                            var randpos = EnemySpawnPoint[spawnIndex].position +
                                           new Vector3(Random.Range(-2, 2), 0, Random.Range(-2, 2));
-                            var rotation = EnemySpawnPoint[indexNav].rotation;
+                            var rotation = EnemySpawnPoint[spawnIndex].rotation;
 
                             NavMeshHit hit;
                             // Snaps the spawn onto the NavMesh within 5 units so the agent can
@@ -275,10 +273,10 @@ public class LevelManager : MonoBehaviour
                 EnemyTemp = Instantiate(ZombiePrefab[index]);
                 EnemyTemp.SetActive(false);
                 EnemyManage.Add(EnemyTemp);
-                var randIndexTwo = Random.Range(0, EnemySpawnPoint.Length);
-                var randpos = EnemySpawnPoint[randIndexTwo].position +
+                var spawnIndex = Random.Range(0, EnemySpawnPoint.Length);
+                var randpos = EnemySpawnPoint[spawnIndex].position +
                               new Vector3(Random.Range(-2, 2), 0, Random.Range(-2, 2));
-                var rotation = EnemySpawnPoint[randIndexTwo].rotation;
+                var rotation = EnemySpawnPoint[spawnIndex].rotation;
 
                 NavMeshHit hit;
                 // Wider 100-unit search than the wave spawns, so the opening group almost always
@@ -343,7 +341,7 @@ public class LevelManager : MonoBehaviour
         ShopPanel.SetActive(true);
     }
 
-    private void rw()
+    private void ShowWin()
     {
         inputControl.fireHold = false;
         if (DataManager._instance.FirstEvaluation == 1)

@@ -24,7 +24,7 @@ public class LevelOne : MonoBehaviour
     private float baseSpeed;
     [HideInInspector]
     public int GetCoins;
-    private bool isDead;
+    private bool isOver;
     private Transform LoseImage;
     private Transform[] NpcSpawnPoint;
     private GameObject PausePanel;
@@ -97,8 +97,8 @@ public class LevelOne : MonoBehaviour
         }
         else
         {
-            // Checked every frame after time runs out, until GameWin sets the dead flag.
-            if (!isDead && totalTime < 1)
+            // Checked every frame after time runs out, until GameWin sets isOver.
+            if (!isOver && totalTime < 1)
                 GameWin();
         }
     }
@@ -129,7 +129,7 @@ public class LevelOne : MonoBehaviour
 
     private void GameWin()
     {
-        isDead = true;
+        isOver = true;
         ManagerAds.Instance.ShowInterstitial(() =>
         {
             ShowGetCoinsText.text = GetCoins.ToString();
@@ -146,7 +146,7 @@ public class LevelOne : MonoBehaviour
 
     private void Lose()
     {
-        isDead = true;
+        isOver = true;
         ManagerAds.Instance.ShowInterstitial(() =>
         {
             ShowLoseCoinsText.text = GetCoins.ToString();

@@ -41,9 +41,9 @@ public class LevelPanel : MonoBehaviour
         {
             levelItems[j].levelText.text = i.ToString();
             levelItems[j].LevelIndex = i;
-            var temp = DataManager._instance.GetLevelLockState(levelItems[j].LevelIndex);
-            levelItems[j].LockImage.gameObject.SetActive(temp);
-            levelItems[j].ItemButton.enabled = !temp;
+            var locked = DataManager._instance.GetLevelLockState(levelItems[j].LevelIndex);
+            levelItems[j].LockImage.gameObject.SetActive(locked);
+            levelItems[j].ItemButton.enabled = !locked;
             j++;
         }
     }
@@ -59,9 +59,9 @@ public class LevelPanel : MonoBehaviour
             {
                 levelItems[j].LevelIndex = i;
                 levelItems[j].levelText.text = i.ToString();
-                var temp = DataManager._instance.GetLevelLockState(levelItems[j].LevelIndex);
-                levelItems[j].LockImage.gameObject.SetActive(temp);
-                levelItems[j].ItemButton.enabled = !temp;
+                var locked = DataManager._instance.GetLevelLockState(levelItems[j].LevelIndex);
+                levelItems[j].LockImage.gameObject.SetActive(locked);
+                levelItems[j].ItemButton.enabled = !locked;
                 j++;
             }
         }
