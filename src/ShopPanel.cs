@@ -20,7 +20,6 @@ public class ShopPanel : MonoBehaviour
     private Text MedicineText;
     private Text BulletText;
     private Text totalPriceText;
-    private Text menuTotalCoins;
 
     private readonly int GrenadePrice = 500;
     private readonly int MedicinePrice = 1000;
@@ -138,8 +137,7 @@ public class ShopPanel : MonoBehaviour
             // or in game.
             if (menuPanel)
             {
-                menuTotalCoins = menuPanel.TotalCoinsText;
-                menuTotalCoins.text = DataManager._instance.TotalCoins.ToString();
+                menuPanel.TotalCoinsText.text = DataManager._instance.TotalCoins.ToString();
             }
 
             if (PlayerWeapons)

@@ -35,7 +35,7 @@ public class TurntablePanel : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        menuPanel = GameObject.Find("Menu").transform.FindChild("MenuPanel").transform.GetComponent<MenuPanel>();
+        menuPanel = GameObject.Find("Menu").transform.FindChild("MenuPanel").GetComponent<MenuPanel>();
         totalCoinsText = menuPanel.TotalCoinsText;
         NoticePanel = menuPanel.NoticePanel;
 
