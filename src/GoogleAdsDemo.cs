@@ -361,7 +361,7 @@ public class GoogleAdsDemo : MonoBehaviour
 	{
 	}
 
-	public void HandleNativeExpresseAdFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs args)
+	public void HandleNativeExpressAdFailedToLoad(object sender, GoogleMobileAds.Api.AdFailedToLoadEventArgs args)
 	{
 		this.IsNativeExpressCanUse = false;
 		this.IsNativeExpressBusy = false;
